@@ -235,7 +235,7 @@ namespace App.Consent
                     pStatus(i,fn);
                     webClient.DownloadFile(fn, sfn);
                     counter();
-                    ImgFileListAdd(fn, sfn.Substring(sfn.LastIndexOf("\\") + 1));
+                    ImgFileListAdd(fn, sfn.Substring(sfn.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                 }
                 catch (WebException ex1)
                 {
@@ -818,7 +818,7 @@ namespace App.Consent
             //ブログ登録確認
             try
             {
-                pStatus(0, "http://plaza.rakuten.co.jp" + BlogID + "/backnumber/");
+                pStatus(0, "http://plaza.rakuten.co.jp/" + BlogID + "/backnumber/");
 
                 Stream st = webClient.OpenRead("http://plaza.rakuten.co.jp/" + BlogID + "/backnumber/");
                 counter();
@@ -911,9 +911,9 @@ namespace App.Consent
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
                 BakFolder = folderBrowserDialog1.SelectedPath;
-                if(BakFolder.Substring(BakFolder.Length-1,1) != "\\")
+                if(BakFolder.Substring(BakFolder.Length-1,1) != Path.DirectorySeparatorChar.ToString())
                 {
-                    BakFolder = BakFolder + "\\";
+                    BakFolder = BakFolder + Path.DirectorySeparatorChar;
                 }
                 textBoxBakFolder.Text = BakFolder;
             }
