@@ -100,7 +100,7 @@ namespace BlogBackup.Tests
                 Assert.EndsWith("バックアップを中断します。\n", Log(form).Replace("\r", ""));
                 Assert.True(User.Get<Button>(form, "ButtonStart").Enabled);
             }
-            File.WriteAllLines(User.SettingFile, new[] { "0", "sample", Folder("gone") + "/", "imgxxxx/", "0", "0" });
+            User.Saved("sample", Folder("gone") + "/");
             using (BlogBackupForm form = User.Start())
             {
                 User.Get<Button>(form, "ButtonStart").PerformClick();
@@ -113,7 +113,7 @@ namespace BlogBackup.Tests
         public void CancelStopsAfterTheCurrentEntry()
         {
             Directory.CreateDirectory(Folder("cancel"));
-            File.WriteAllLines(User.SettingFile, new[] { "0", "sample", Folder("cancel") + "/", "imgxxxx/", "0", "0" });
+            User.Saved("sample", Folder("cancel") + "/");
             using (BlogBackupForm form = User.Start())
             {
                 User.Get<DateTimePicker>(form, "dateTimePickerSDay").Value = January;
@@ -138,7 +138,7 @@ namespace BlogBackup.Tests
         public void FolderButtonSetsTheChosenFolder()
         {
             Directory.CreateDirectory(Folder("chosen"));
-            File.WriteAllLines(User.SettingFile, new[] { "0", "sample", Folder("chosen"), "imgxxxx/", "0", "0" });
+            User.Saved("sample", Folder("chosen"));
             using (BlogBackupForm form = User.Start())
             {
                 User.Other = dialog =>

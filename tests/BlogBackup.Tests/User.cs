@@ -71,11 +71,17 @@ namespace BlogBackup.Tests
             return form;
         }
 
+        // The settings as wftSave left them at the last run.
+        public static void Saved(string user, string folder, int encode = 0, int date = 0)
+        {
+            File.WriteAllLines(SettingFile, new[] { "0", user, folder, "imgxxxx/", encode.ToString(), date.ToString() });
+        }
+
         // A backup as a user runs it: saved settings, then the date range, then バックアップ開始.
         public static BlogBackupForm Backup(string user, string folder, DateTime from, DateTime to, int encode = 0, int date = 0)
         {
             Directory.CreateDirectory(folder);
-            File.WriteAllLines(SettingFile, new[] { "0", user, folder + "/", "imgxxxx/", encode.ToString(), date.ToString() });
+            Saved(user, folder + "/", encode, date);
             BlogBackupForm form = Start();
             Get<DateTimePicker>(form, "dateTimePickerSDay").Value = from;
             Get<DateTimePicker>(form, "dateTimePickerEDay").Value = to;

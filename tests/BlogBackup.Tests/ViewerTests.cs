@@ -38,7 +38,7 @@ namespace BlogBackup.Tests
         public void ViewerSaysSoWhenThereIsNoBackup()
         {
             System.IO.Directory.CreateDirectory(BackupTests.Folder("empty"));
-            System.IO.File.WriteAllLines(User.SettingFile, new[] { "0", "sample", BackupTests.Folder("empty") + "/", "imgxxxx/", "0", "0" });
+            User.Saved("sample", BackupTests.Folder("empty") + "/");
             using (BlogBackupForm form = User.Start())
             {
                 User.Get<Button>(form, "buttonViewCheck").PerformClick();
