@@ -112,12 +112,8 @@ namespace BlogBackup.Tests
         [Fact]
         public void CancelStopsAfterTheCurrentEntry()
         {
-            Directory.CreateDirectory(Folder("cancel"));
-            User.Saved("sample", Folder("cancel") + "/");
-            using (BlogBackupForm form = User.Start())
+            Action<BlogBackupForm> cancel = form =>
             {
-                User.Get<DateTimePicker>(form, "dateTimePickerSDay").Value = January;
-                User.Get<DateTimePicker>(form, "dateTimePickerEDay").Value = February;
                 TextBox log = User.Get<TextBox>(form, "textBoxLog");
                 log.TextChanged += (sender, e) =>
                 {
@@ -126,8 +122,10 @@ namespace BlogBackup.Tests
                         User.Get<Button>(form, "buttonCANCEL").PerformClick();
                     }
                 };
-                User.Get<Button>(form, "ButtonStart").PerformClick();
-                Assert.EndsWith("変換が終了しました", log.Text);
+            };
+            using (BlogBackupForm form = User.Backup("sample", Folder("cancel"), January, February, 0, 0, cancel))
+            {
+                Assert.EndsWith("変換が終了しました", Log(form));
             }
             string blog = File.ReadAllText(Path.Combine(Folder("cancel"), "blog.txt"));
             Assert.Contains("TITLE: 節分", blog);

@@ -78,13 +78,18 @@ namespace BlogBackup.Tests
         }
 
         // A backup as a user runs it: saved settings, then the date range, then バックアップ開始.
-        public static BlogBackupForm Backup(string user, string folder, DateTime from, DateTime to, int encode = 0, int date = 0)
+        // During: what the user does while it runs, set up before the start.
+        public static BlogBackupForm Backup(string user, string folder, DateTime from, DateTime to, int encode = 0, int date = 0, Action<BlogBackupForm> during = null)
         {
             Directory.CreateDirectory(folder);
             Saved(user, folder + "/", encode, date);
             BlogBackupForm form = Start();
             Get<DateTimePicker>(form, "dateTimePickerSDay").Value = from;
             Get<DateTimePicker>(form, "dateTimePickerEDay").Value = to;
+            if (during != null)
+            {
+                during(form);
+            }
             Get<Button>(form, "ButtonStart").PerformClick();
             return form;
         }
