@@ -267,7 +267,7 @@ namespace App.Consent
             }
             while (true)
             {
-                int i = 0;
+                int i = pos;
                 string fn="";
 
                 while (true)
@@ -600,7 +600,7 @@ namespace App.Consent
                         textBoxLog.AppendText("[CE7]");
                         break;
                     }
-                    sMtCmt = htmlstr.Substring(iPos, iPosEnd - iPos).ToLower().Replace("<br>", "");
+                    sMtCmt = Regex.Replace(htmlstr.Substring(iPos, iPosEnd - iPos), "<br>", "", RegexOptions.IgnoreCase);
                    
                     iPos = iPosEnd + 1;
                     iPosEnd = htmlstr.IndexOf(")", iPos + 2);
@@ -610,7 +610,15 @@ namespace App.Consent
                         break;
                     }
                     sdt = htmlstr.Substring(iPos, iPosEnd - iPos);
-                    sdt = timestampchg(sdt);
+                    try
+                    {
+                        sdt = timestampchg(sdt);
+                    }
+                    catch (Exception ex1)
+                    {
+                        textBoxLog.AppendText("[CE9]");
+                        break;
+                    }
 
                     sb.AppendLine("-----");
                     sb.AppendLine("COMMENT:");
@@ -855,7 +863,15 @@ namespace App.Consent
             ImgFileListClear();
             fStop = false;
 
-            getMonthBlog("/" + BlogID + "/backnumber/");
+            try
+            {
+                getMonthBlog("/" + BlogID + "/backnumber/");
+            }
+            catch (WebException ex2)
+            {
+                textBoxLog.AppendText(ex2.Message + "\r\n" + "バックアップを中断します。" + "\r\n");
+                textBoxLog.ForeColor = Color.Red;
+            }
 
             switch (comboBoxEncode.SelectedIndex)
             {

@@ -41,12 +41,19 @@ namespace BlogBackup.Tests
         }
 
         [Fact]
-        public void DateRangeAndLastUpdatedDates()
+        public void DateRangeLastUpdatedDatesAndFullImagePath()
         {
-            using (User.Backup("sample", Folder("range"), new DateTime(2015, 1, 15), February, 0, 1))
+            Action<BlogBackupForm> fullPath = form =>
+            {
+                User.Get<TextBox>(form, "textBoxImgPas").Text = "http://example.com/img/";
+                TextBox log = User.Get<TextBox>(form, "textBoxLog");
+                log.TextChanged += (sender, e) => Assert.DoesNotContain("http://example.com/", log.Text);
+            };
+            using (User.Backup("sample", Folder("range"), new DateTime(2015, 1, 15), February, 0, 1, fullPath))
             {
             }
             string blog = File.ReadAllText(Path.Combine(Folder("range"), "blog.txt"));
+            Assert.Contains("<img src=\"http://example.com/img/photo.png\" alt=\"写真\" />", blog);
             Assert.Contains("DATE: 02/03/2015 21:10:00\nTITLE: 節分\n", blog);
             Assert.Contains("DATE: 01/20/2015 18:05:00\nTITLE: 冬の散歩\n", blog);
             Assert.DoesNotContain("はじめての日記", blog);
@@ -71,8 +78,15 @@ namespace BlogBackup.Tests
             Directory.CreateDirectory(Path.Combine(User.Data, "broken"));
             File.WriteAllText(Path.Combine(User.Data, "broken/201503010000.txt"), "画像なし\n日記\n2015.03.01 10:00:00\n<img src=\"http://image.space.rakuten.co.jp/img/none.png\" alt=\"\" />\n");
             File.WriteAllText(Path.Combine(User.Data, "broken/201503020000.txt"), "カテゴリなし\n\n2015.03.02 10:00:00\n本文\n");
-            using (BlogBackupForm form = User.Backup("broken", Folder("broken"), new DateTime(2015, 3, 1), new DateTime(2015, 3, 31)))
+            File.WriteAllText(Path.Combine(User.Data, "broken/201503030000.txt"), "コメント\n日記\n2015.03.03 10:00:00\n本文\n---\nJohn\n\n2015/03/03 11:00:00 AM\nThank You\n---\nMary\n\n2015-03-03 12:00\nBye\n");
+            // Listed in February's page, but the server has no page for it.
+            File.WriteAllText(Path.Combine(User.Data, "broken/2015022800xx.txt"), "読めない日記\n");
+            using (BlogBackupForm form = User.Backup("broken", Folder("broken"), new DateTime(2015, 2, 28), new DateTime(2015, 3, 31)))
             {
+                Assert.Contains("201503030000/ --> [CE9]OK", Log(form));
+                Assert.Contains("2015022800xx/ --> ", Log(form));
+                Assert.Contains("バックアップを中断します。", Log(form));
+                Assert.True(User.Get<Button>(form, "ButtonStart").Enabled);
                 Assert.Contains("201503020000/ --> Error-5", Log(form));
                 Assert.Contains("画像(http://image.space.rakuten.co.jp/img/none.png)の取得に失敗しました。", Log(form));
                 Assert.Contains("画像取得で1個のファイルの取得に失敗しました。", Log(form));
@@ -80,6 +94,7 @@ namespace BlogBackup.Tests
             }
             string blog = File.ReadAllText(Path.Combine(Folder("broken"), "blog.txt"));
             Assert.Contains("TITLE: 画像なし", blog);
+            Assert.Contains("AUTHOR: John\nDATE: 03/03/2015 11:00:00\nThank You\n\n-----\nEXTENDED BODY:", blog);
             Assert.DoesNotContain("カテゴリなし", blog);
         }
 
