@@ -73,7 +73,7 @@ namespace BlogBackup.Tests
         }
 
         [Fact]
-        public void MissingImageAndMissingCategoryAreReported()
+        public void FailuresAreReportedAndWhatWasGatheredIsKept()
         {
             Directory.CreateDirectory(Path.Combine(User.Data, "broken"));
             File.WriteAllText(Path.Combine(User.Data, "broken/201503010000.txt"), "画像なし\n日記\n2015.03.01 10:00:00\n<img src=\"http://image.space.rakuten.co.jp/img/none.png\" alt=\"\" />\n");
