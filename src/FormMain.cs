@@ -73,7 +73,7 @@ namespace App.Consent
             return str;
 
         }
-        private void wftLoad()
+        private void settingLoad()
         {
             string localPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
             localPath = localPath + "\\" + Application.CompanyName.Replace(" ", "") + "\\" + Application.ProductName;
@@ -157,7 +157,7 @@ namespace App.Consent
                 }
             }
         }
-        private void wftSave()
+        private void settingSave()
         {
             string localPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
             localPath = localPath + "\\" + Application.CompanyName.Replace(" ", "") + "\\" + Application.ProductName;
@@ -773,7 +773,7 @@ namespace App.Consent
 
         private void ButtonStart_Click(object sender, EventArgs e)
         {
-            wftSave();
+            settingSave();
 
             //入力確認
             if(textBoxBlogID.Text.Length == 0)
@@ -946,7 +946,7 @@ namespace App.Consent
                 comboBoxBlogSelect.SelectedIndex = 0;
                 textBoxBlogID.Text = "user";
                 textBoxImgPas.Text = "imgxxxx/";
-                wftLoad();
+                settingLoad();
             }
             else
             {

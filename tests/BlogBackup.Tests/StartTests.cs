@@ -36,7 +36,7 @@ namespace BlogBackup.Tests
                 User.Get<TextBox>(form, "textBoxImgPas").Text = "img/";
                 User.Get<ComboBox>(form, "comboBoxEncode").SelectedIndex = 2;
                 User.Get<ComboBox>(form, "comboBoxBlogDate").SelectedIndex = 1;
-                User.Call(form, "wftSave");
+                User.Call(form, "settingSave");
             }
             using (BlogBackupForm form = User.Start())
             {

@@ -71,7 +71,7 @@ namespace BlogBackup.Tests
             return form;
         }
 
-        // The settings as wftSave left them at the last run.
+        // The settings as settingSave left them at the last run.
         public static void Saved(string user, string folder, int encode = 0, int date = 0)
         {
             File.WriteAllLines(SettingFile, new[] { "0", user, folder, "imgxxxx/", encode.ToString(), date.ToString() });
