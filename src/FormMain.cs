@@ -258,7 +258,7 @@ namespace App.Consent
         private string imgReplace(string str)
         {
             int pos;
-            string imgber;
+            string imgExt;
 
             pos = 0;
             if (ImgPass.Length==0)
@@ -307,8 +307,8 @@ namespace App.Consent
                     {
                         continue;
                     }
-                    imgber = fn.Substring(fn.LastIndexOf(".")).ToLower();
-                    if (imgber==".jpeg" || imgber==".jpg" || imgber==".gif"||imgber==".png")
+                    imgExt = fn.Substring(fn.LastIndexOf(".")).ToLower();
+                    if (imgExt==".jpeg" || imgExt==".jpg" || imgExt==".gif"||imgExt==".png")
                     {
                         break;
                     }
