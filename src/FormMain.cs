@@ -19,7 +19,7 @@ namespace App.Consent
         private bool fStop;
         List<string> fns = new List<string>();
         List<string> ufns = new List<string>();
-        private int ErrCnt,RetryCnt;
+        private int ErrCnt,ReadCnt;
         private string[] MarkStr = {"［│］","［／］","［─］","［＼］","［・］" };
 
         private System.ComponentModel.IContainer components = null;
@@ -367,7 +367,7 @@ namespace App.Consent
 
         private void counter()
         {
-            RetryCnt++;
+            ReadCnt++;
             labelMark.Text = "［処理中］";
             Application.DoEvents();
         }
