@@ -13,7 +13,7 @@ namespace App.Consent
     public class BlogBackupForm : Form
     {
         private WebClient webClient;
-        private string BlogID, BakFolder, ImgPass;
+        private string BlogID, BakFolder, ImgPath;
         private long BlogStartDay, BlogEndDay;
         private StringBuilder sb;
         private bool fStop;
@@ -27,7 +27,7 @@ namespace App.Consent
         private System.Windows.Forms.Button ButtonStart;
         private System.Windows.Forms.TextBox textBoxLog;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
-        private System.Windows.Forms.TextBox textBoxImgPas;
+        private System.Windows.Forms.TextBox textBoxImgPath;
         private System.Windows.Forms.Button buttonFolderChg;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label3;
@@ -90,8 +90,8 @@ namespace App.Consent
                     textBoxBlogID.Text = readIni[0];
                     textBoxBakFolder.Text = readIni[1];
                     BakFolder = readIni[1];
-                    textBoxImgPas.Text = readIni[2];
-                    ImgPass = textBoxImgPas.Text;
+                    textBoxImgPath.Text = readIni[2];
+                    ImgPath = textBoxImgPath.Text;
                     try
                     {
                         comboBoxEncode.SelectedIndex = int.Parse(readIni[3]);
@@ -113,8 +113,8 @@ namespace App.Consent
                     textBoxBlogID.Text = readIni[1];
                     textBoxBakFolder.Text = readIni[2];
                     BakFolder = readIni[2];
-                    textBoxImgPas.Text = readIni[3];
-                    ImgPass = textBoxImgPas.Text;
+                    textBoxImgPath.Text = readIni[3];
+                    ImgPath = textBoxImgPath.Text;
                     try
                     {
                         comboBoxEncode.SelectedIndex = int.Parse(readIni[4]);
@@ -137,8 +137,8 @@ namespace App.Consent
                     textBoxBlogID.Text = readIni[1];
                     textBoxBakFolder.Text = readIni[2];
                     BakFolder = readIni[2];
-                    textBoxImgPas.Text = readIni[3];
-                    ImgPass = textBoxImgPas.Text;
+                    textBoxImgPath.Text = readIni[3];
+                    ImgPath = textBoxImgPath.Text;
                     try
                     {
                         comboBoxEncode.SelectedIndex = int.Parse(readIni[4]);
@@ -170,7 +170,7 @@ namespace App.Consent
             writeIni[0] = comboBoxBlogSelect.SelectedIndex.ToString();
             writeIni[1] = textBoxBlogID.Text;
             writeIni[2] = textBoxBakFolder.Text;
-            writeIni[3] = textBoxImgPas.Text;
+            writeIni[3] = textBoxImgPath.Text;
             writeIni[4] = comboBoxEncode.SelectedIndex.ToString();
             writeIni[5] = comboBoxBlogDate.SelectedIndex.ToString();
             System.IO.File.WriteAllLines(FileName, writeIni, Encoding.Default);
@@ -261,7 +261,7 @@ namespace App.Consent
             string imgExt;
 
             pos = 0;
-            if (ImgPass.Length==0)
+            if (ImgPath.Length==0)
             {
                 return str;
             }
@@ -316,7 +316,7 @@ namespace App.Consent
                 string ufn = getImg(fn);
                 if (ufn.Length > 0)
                 {
-                    str = str.Substring(0, pos) + ImgPass + ufn + str.Substring(i);
+                    str = str.Substring(0, pos) + ImgPath + ufn + str.Substring(i);
                 }
             }
         }
@@ -793,15 +793,15 @@ namespace App.Consent
                 MessageBox.Show("保存先が見つかりません。再設定してください。", "注意", MessageBoxButtons.OK, MessageBoxIcon.Error);
                return;
             }
-            if (textBoxImgPas.Text.Length == 0)
+            if (textBoxImgPath.Text.Length == 0)
             {
                 MessageBox.Show("画像パスが指定されていません", "注意", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            ImgPass = textBoxImgPas.Text;
-            if (ImgPass.Length>0 && ImgPass.Substring(ImgPass.Length-1) != "/")
+            ImgPath = textBoxImgPath.Text;
+            if (ImgPath.Length>0 && ImgPath.Substring(ImgPath.Length-1) != "/")
             {
-                ImgPass = ImgPass + "/";
+                ImgPath = ImgPath + "/";
             }
             BlogStartDay = dateTimePickerSDay.Value.Year * 10000 + dateTimePickerSDay.Value.Month * 100 + dateTimePickerSDay.Value.Day;
             BlogEndDay = dateTimePickerEDay.Value.Year * 10000 + dateTimePickerEDay.Value.Month * 100 + dateTimePickerEDay.Value.Day;
@@ -853,7 +853,7 @@ namespace App.Consent
             dateTimePickerSDay.Enabled = false;
             dateTimePickerEDay.Enabled = false;
             textBoxBlogID.Enabled = false;
-            textBoxImgPas.Enabled = false;
+            textBoxImgPath.Enabled = false;
             buttonFolderChg.Enabled = false;
 
             textBoxLog.AppendText("バックアップを開始します。" + "\r\n");
@@ -914,7 +914,7 @@ namespace App.Consent
             dateTimePickerSDay.Enabled = true;
             dateTimePickerEDay.Enabled = true;
             textBoxBlogID.Enabled = true;
-            textBoxImgPas.Enabled = true;
+            textBoxImgPath.Enabled = true;
             buttonFolderChg.Enabled = true;
 
             toolStripStatusLabel1.Text = "バックアップが終了しました";
@@ -945,7 +945,7 @@ namespace App.Consent
                 comboBoxBlogDate.SelectedIndex= 0;
                 comboBoxBlogSelect.SelectedIndex = 0;
                 textBoxBlogID.Text = "user";
-                textBoxImgPas.Text = "imgxxxx/";
+                textBoxImgPath.Text = "imgxxxx/";
                 settingLoad();
             }
             else
@@ -958,7 +958,7 @@ namespace App.Consent
         {
             ViewerForm fb = new ViewerForm();
             fb.OutputFolder = BakFolder;
-            fb.PathPrefix = ImgPass;
+            fb.PathPrefix = ImgPath;
             fb.EncodingIndex = comboBoxEncode.SelectedIndex;
             fb.ShowDialog();
         }
@@ -1002,7 +1002,7 @@ namespace App.Consent
             this.ButtonStart = new System.Windows.Forms.Button();
             this.textBoxLog = new System.Windows.Forms.TextBox();
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
-            this.textBoxImgPas = new System.Windows.Forms.TextBox();
+            this.textBoxImgPath = new System.Windows.Forms.TextBox();
             this.buttonFolderChg = new System.Windows.Forms.Button();
             this.label2 = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
@@ -1061,14 +1061,14 @@ namespace App.Consent
             this.textBoxLog.Size = new System.Drawing.Size(415, 134);
             this.textBoxLog.TabIndex = 3;
             // 
-            // textBoxImgPas
+            // textBoxImgPath
             // 
-            this.textBoxImgPas.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxImgPas.Location = new System.Drawing.Point(121, 157);
-            this.textBoxImgPas.Name = "textBoxImgPas";
-            this.textBoxImgPas.Size = new System.Drawing.Size(308, 19);
-            this.textBoxImgPas.TabIndex = 5;
-            this.toolTip1.SetToolTip(this.textBoxImgPas, "公開する場合の画像ファイルのパス名を指定 ");
+            this.textBoxImgPath.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxImgPath.Location = new System.Drawing.Point(121, 157);
+            this.textBoxImgPath.Name = "textBoxImgPath";
+            this.textBoxImgPath.Size = new System.Drawing.Size(308, 19);
+            this.textBoxImgPath.TabIndex = 5;
+            this.toolTip1.SetToolTip(this.textBoxImgPath, "公開する場合の画像ファイルのパス名を指定 ");
             // 
             // buttonFolderChg
             // 
@@ -1311,7 +1311,7 @@ namespace App.Consent
             this.Controls.Add(this.label3);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.buttonFolderChg);
-            this.Controls.Add(this.textBoxImgPas);
+            this.Controls.Add(this.textBoxImgPath);
             this.Controls.Add(this.textBoxLog);
             this.Controls.Add(this.ButtonStart);
             this.Controls.Add(this.label1);

@@ -45,7 +45,7 @@ namespace BlogBackup.Tests
         {
             Action<BlogBackupForm> fullPath = form =>
             {
-                User.Get<TextBox>(form, "textBoxImgPas").Text = "http://example.com/img/";
+                User.Get<TextBox>(form, "textBoxImgPath").Text = "http://example.com/img/";
                 TextBox log = User.Get<TextBox>(form, "textBoxLog");
                 log.TextChanged += (sender, e) => Assert.DoesNotContain("http://example.com/", log.Text);
             };

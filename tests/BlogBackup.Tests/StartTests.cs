@@ -18,7 +18,7 @@ namespace BlogBackup.Tests
                 Assert.Equal("ブログのURLから連番で作成", User.Get<ComboBox>(form, "comboBoxBlogDate").Text);
                 Assert.Equal("楽天ブログ", User.Get<ComboBox>(form, "comboBoxBlogSelect").Text);
                 Assert.Equal("user", User.Get<TextBox>(form, "textBoxBlogID").Text);
-                Assert.Equal("imgxxxx/", User.Get<TextBox>(form, "textBoxImgPas").Text);
+                Assert.Equal("imgxxxx/", User.Get<TextBox>(form, "textBoxImgPath").Text);
                 Assert.Equal("http://plaza.rakuten.co.jp/user/", User.Get<Label>(form, "labelBlogUrl").Text);
             }
             using (BlogBackupForm form = User.Start(false))
@@ -33,7 +33,7 @@ namespace BlogBackup.Tests
             using (BlogBackupForm form = User.Start())
             {
                 User.Get<TextBox>(form, "textBoxBlogID").Text = "taro";
-                User.Get<TextBox>(form, "textBoxImgPas").Text = "img/";
+                User.Get<TextBox>(form, "textBoxImgPath").Text = "img/";
                 User.Get<ComboBox>(form, "comboBoxEncode").SelectedIndex = 2;
                 User.Get<ComboBox>(form, "comboBoxBlogDate").SelectedIndex = 1;
                 User.Call(form, "settingSave");
@@ -42,7 +42,7 @@ namespace BlogBackup.Tests
             {
                 Assert.Equal("taro", User.Get<TextBox>(form, "textBoxBlogID").Text);
                 Assert.Equal("http://plaza.rakuten.co.jp/taro/", User.Get<Label>(form, "labelBlogUrl").Text);
-                Assert.Equal("img/", User.Get<string>(form, "ImgPass"));
+                Assert.Equal("img/", User.Get<string>(form, "ImgPath"));
                 Assert.Equal(2, User.Get<ComboBox>(form, "comboBoxEncode").SelectedIndex);
                 Assert.Equal(1, User.Get<ComboBox>(form, "comboBoxBlogDate").SelectedIndex);
             }
@@ -51,7 +51,7 @@ namespace BlogBackup.Tests
             {
                 Assert.Equal("hanako", User.Get<TextBox>(form, "textBoxBlogID").Text);
                 Assert.Equal("/backup/", User.Get<string>(form, "BakFolder"));
-                Assert.Equal("pic/", User.Get<TextBox>(form, "textBoxImgPas").Text);
+                Assert.Equal("pic/", User.Get<TextBox>(form, "textBoxImgPath").Text);
                 Assert.Equal(1, User.Get<ComboBox>(form, "comboBoxEncode").SelectedIndex);
             }
             File.WriteAllLines(User.SettingFile, new[] { "0", "jiro", "/bak/", "p/", "2" });
