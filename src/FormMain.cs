@@ -96,7 +96,7 @@ namespace App.Consent
                     {
                         comboBoxEncode.SelectedIndex = int.Parse(readIni[3]);
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
                     }
                 }
@@ -107,7 +107,7 @@ namespace App.Consent
                         comboBoxBlogSelect.SelectedIndex = int.Parse(readIni[0]);
 
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
                     }
                     textBoxBlogID.Text = readIni[1];
@@ -119,7 +119,7 @@ namespace App.Consent
                     {
                         comboBoxEncode.SelectedIndex = int.Parse(readIni[4]);
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
                     }
 
@@ -131,7 +131,7 @@ namespace App.Consent
                         comboBoxBlogSelect.SelectedIndex = int.Parse(readIni[0]);
 
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
                     }
                     textBoxBlogID.Text = readIni[1];
@@ -143,14 +143,14 @@ namespace App.Consent
                     {
                         comboBoxEncode.SelectedIndex = int.Parse(readIni[4]);
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
                     }
                     try
                     {
                         comboBoxBlogDate.SelectedIndex = int.Parse(readIni[5]);
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
                     }
 
@@ -237,7 +237,7 @@ namespace App.Consent
                     counter();
                     ImgFileListAdd(fn, sfn.Substring(sfn.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                 }
-                catch (WebException ex1)
+                catch (WebException)
                 {
                     if (i == 2)
                     {
@@ -614,7 +614,7 @@ namespace App.Consent
                     {
                         sdt = timestampchg(sdt);
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
                         textBoxLog.AppendText("[CE9]");
                         break;
@@ -832,7 +832,7 @@ namespace App.Consent
                 counter();
                 st.Close();
             }
-            catch (WebException ex1)
+            catch (WebException)
             {
                 MessageBox.Show("指定されたブログページが存在しません。", "注意", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 webClient.Dispose();
