@@ -652,7 +652,7 @@ namespace App.Consent
         {
             string aRet = "";
             int iPos,iPosEnd;
-            string ss;
+            string sDiaryUrl;
             long l;
 
             l = long.Parse(URL.Substring(URL.Length - 6));
@@ -673,15 +673,15 @@ namespace App.Consent
             string htmlstr = sr.ReadToEnd();
             st.Close();
 
-            ss = "//plaza.rakuten.co.jp" + URL.Substring(0, URL.Length - 17 ) + "diary/";
+            sDiaryUrl = "//plaza.rakuten.co.jp" + URL.Substring(0, URL.Length - 17 ) + "diary/";
 
             iPos = htmlstr.IndexOf("\"loList\"");
             if (iPos > 0)
             {
-                iPos = htmlstr.IndexOf(ss, iPos);
+                iPos = htmlstr.IndexOf(sDiaryUrl, iPos);
                 while (iPos > 0)
                 {
-                    iPos = htmlstr.IndexOf(ss, iPos);
+                    iPos = htmlstr.IndexOf(sDiaryUrl, iPos);
                     if (iPos <= 0)
                     {
                         break;
@@ -691,7 +691,7 @@ namespace App.Consent
                     {
                         break;
                     }
-                    if (htmlstr.Substring(iPosEnd-1,1) == "/" && htmlstr.Substring(iPos, iPosEnd - iPos)!= ss)
+                    if (htmlstr.Substring(iPosEnd-1,1) == "/" && htmlstr.Substring(iPos, iPosEnd - iPos)!= sDiaryUrl)
                     {
                         aRet = aRet + htmlstr.Substring(iPos, iPosEnd - iPos) + "\r\n";
                         if (iPosEnd - iPos < 20)
